@@ -10,7 +10,7 @@ namespace EasyIoT.Automation
     public class ScriptingInstance : ProgramBase
     {
         // change this to match your ESP IP 
-        private const string ESP8266_IP_ADDRESS = "203.0.113.5";
+        private static readonly string ESP8266_IP_ADDRESS = Environment.GetEnvironmentVariable("ESP8266_IP_ADDRESS") ?? "203.0.113.5";
         // most ESp8266 is running gpio 2 directly to LED, this means that you command the gpio in EasyIoT 
         // to 0x00 if you want the LED to switch on and 0xFF if you want it to switch off. 
         // Change ESP_GPIO to match your requierments if you have a different setup.
