@@ -47,10 +47,10 @@ namespace EasyIoT.Automation
             Console.WriteLine("TCP client command:" + message);
             Int32 port = 9999;
             // Opens a new connection per command; an unreachable device throws here.
-            TcpClient client = new TcpClient(ESP8266_IP_ADDRESS, port);
+            using TcpClient client = new TcpClient(ESP8266_IP_ADDRESS, port);
             // ASCII encoding turns non-ASCII characters in the value into '?'.
             Byte[] data = Encoding.ASCII.GetBytes(message);
-            NetworkStream stream = client.GetStream();
+            using NetworkStream stream = client.GetStream();
             stream.Write(data, 0, data.Length);
             stream.Close();
             client.Close();
